@@ -453,7 +453,11 @@ namespace BelsaVel.KeyCodes
 			dtPlugins.Columns.Add("Version");
 
 		
+			// Mono's grid sizes AllCells columns while binding adds them, before their cells
+			// exist, so binding is done unsized.
+			GridPlugins.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
 			GridPlugins.DataSource = dtPlugins;
+			GridPlugins.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
 
 
 
