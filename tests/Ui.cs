@@ -55,7 +55,7 @@ namespace BelsaVel.KeyCodes.Tests
                         continue;
                     timer.Dispose();
                     try { act(f); }
-                    catch (Exception ex) { failure = failure ?? ex; f.Close(); }
+                    catch (Exception ex) { failure = failure ?? ex; Answer(DialogResult.No); f.Close(); }
                     return;
                 }
             };
