@@ -61,6 +61,11 @@ namespace BelsaVel.KeyCodes.Tests
             return mails;
         }
 
+        public static string Crlf(string text)
+        {
+            return text.Replace("\r\n", "\n").Replace("\n", "\r\n");
+        }
+
         public static int SentCount()
         {
             using (ImapClient c = Login("support@helpdesk.example", "MAIL_PASSWORD"))

@@ -107,5 +107,68 @@ namespace BelsaVel.KeyCodes.Tests
                 Assert.Equal("Abort!", Ui.Get<ToolStripStatusLabel>(requests, "toolStripStatusLabel1").Text);
             }));
         }
+    
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ProcessWritesGreetingAndTrialKeyForTheRequest(bool lite)
+        {
+            MimeMessage request = Mail.Request("jo smith <jo@customer.test>", "jo smith", "Acme", lite, 1);
+            Mail.Inbox(request);
+            Ui.Run(() =>
+            {
+                Form requests = OpenRequests();
+                Ui.When("ALResponse", f =>
+                {
+                    TextBox edRequest = Ui.Get<TextBox>(f, "edRequest"), edGreeting = Ui.Get<TextBox>(f, "edGreeting"), edKeyCode = Ui.Get<TextBox>(f, "edKeyCode");
+                    string body = Mail.Crlf(request.TextBody);
+                    Assert.Equal(body, edRequest.Text);
+                    string greeting = System.IO.File.ReadAllText(lite ? "TrialGreetingLite.txt" : "TrialGreetingFull.txt").Replace("[FirstName]", "Jo");
+                    Assert.Equal(greeting + "\r\n\r\nOn " + request.Date.LocalDateTime + ", " + request.From + " wrote:\r\n" + body.Replace("\r\n", "\r\n>"), edGreeting.Text);
+                    Assert.Contains("Registered to: Acme\r\nSchedulable users: " + (lite ? 1 : 5), edKeyCode.Text);
+                    Assert.StartsWith(System.IO.File.ReadAllText(lite ? "KeyTrialLite.txt" : "KeyTrialFull.txt").Split('[')[0], edKeyCode.Text);
+
+                    edRequest.Text = edRequest.Text.Replace("Acme", "Beta");
+                    Ui.Click(f, "regenerateMessagesToolStripMenuItem");
+                    Assert.Contains("Registered to: Beta\r\n", edKeyCode.Text);
+                    Ui.Click(f, "cancelToolStripMenuItem");
+                });
+                Process(requests, 0);
+                Assert.Equal(new[] { Row(request) }, Listed(requests));
+            });
+        }
+
+        [Theory]
+        [InlineData(true, "GarroNex Lite and optional add-ons temporary 30 day Activation key")]
+        [InlineData(false, "GarroNex and optional add-on's temporary 30 day Activation key")]
+        public void SendMailsBothRepliesFilesThemAndFlagsTheRequest(bool lite, string keySubject)
+        {
+            string requester = "jo" + Guid.NewGuid().ToString("N") + "@customer.test";
+            MimeMessage request = Mail.Request("Jo <" + requester + ">", "Jo", "Acme", lite, 1);
+            Mail.Inbox(request);
+            int sent = Mail.SentCount();
+            string greeting = null, keyCode = null, question = null;
+            Ui.Run(() =>
+            {
+                Form requests = OpenRequests();
+                Ui.When("ALResponse", f =>
+                {
+                    greeting = Ui.Get<TextBox>(f, "edGreeting").Text;
+                    keyCode = Ui.Get<TextBox>(f, "edKeyCode").Text;
+                    Func<string> asked = Ui.Answer(DialogResult.Yes);
+                    Ui.Click(f, "sendToolStripMenuItem");
+                    question = asked();
+                });
+                Process(requests, 0);
+                Assert.Empty(Listed(requests));
+            });
+            Assert.Equal("Send both response emails to customer now?", question);
+            MimeMessage[] mails = Mail.Delivered(requester, 2).OrderBy(m => m.Subject.StartsWith("re: ") ? 0 : 1).ToArray();
+            Assert.Equal(new[] { "re: " + request.Subject, keySubject }, mails.Select(m => m.Subject));
+            // The mail transport ends a body with a line break of its own.
+            Func<string, string> text = t => Mail.Crlf(t).TrimEnd();
+            Assert.Equal(new[] { text(greeting), text(keyCode) }, mails.Select(m => text(m.TextBody)));
+            Assert.Equal(sent + 2, Mail.SentCount());
+        }
     }
 }

@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -64,7 +65,7 @@ namespace Chilkat
 
         public string Body
         {
-            get { return Message.TextBody ?? Message.HtmlBody ?? ""; }
+            get { return Crlf(Message.TextBody ?? Message.HtmlBody ?? ""); }
             set { Message.Body = new TextPart("plain") { Text = value }; }
         }
 
@@ -103,7 +104,13 @@ namespace Chilkat
 
         public string GetPlainTextBody()
         {
-            return Message.TextBody;
+            return Crlf(Message.TextBody);
+        }
+
+        /// <summary>Mail text has CRLF line breaks; MimeKit decodes it with this platform's.</summary>
+        static string Crlf(string text)
+        {
+            return text == null ? null : Regex.Replace(text, "\r?\n", "\r\n");
         }
 
         public int GetImapUid()
