@@ -527,7 +527,12 @@ namespace BelsaVel.KeyCodes
 			
 
 
+			// Mono's grid shows a row added to its table only once the next comes while its
+			// new-row line is shown, and doesn't size columns for bound rows.
+			GridPlugins.AllowUserToAddRows = false;
 			dtPlugins.Rows.Add(r1);
+			GridPlugins.AllowUserToAddRows = true;
+			GridPlugins.AutoResizeColumns();
 
 
 

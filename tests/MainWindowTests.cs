@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -63,9 +62,16 @@ namespace BelsaVel.KeyCodes.Tests
             });
         }
 
+        /// <summary>The plugins that the grid shows, after checking that its Plugin column fits them.</summary>
         static string[] Plugins(Form1 f)
         {
-            return Ui.Get<DataTable>(f, "dtPlugins").Rows.Cast<DataRow>().Select(r => r["Plugin"].ToString()).ToArray();
+            DataGridView grid = Ui.Get<DataGridView>(f, "GridPlugins");
+            Application.DoEvents();
+            string[] shown = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                .Select(r => r.Cells["Plugin"].Value.ToString()).ToArray();
+            foreach (string text in shown)
+                Assert.True(grid.Columns["Plugin"].Width >= TextRenderer.MeasureText(text, grid.Font).Width, text);
+            return shown;
         }
 
         [Theory]
