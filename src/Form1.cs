@@ -458,6 +458,8 @@ namespace BelsaVel.KeyCodes
 			GridPlugins.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
 			GridPlugins.DataSource = dtPlugins;
 			GridPlugins.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
+			// Mono's grid adds a table row whenever its new-row line is entered, so it has none.
+			GridPlugins.AllowUserToAddRows = false;
 
 
 
@@ -527,11 +529,8 @@ namespace BelsaVel.KeyCodes
 			
 
 
-			// Mono's grid shows a row added to its table only once the next comes while its
-			// new-row line is shown, and doesn't size columns for bound rows.
-			GridPlugins.AllowUserToAddRows = false;
 			dtPlugins.Rows.Add(r1);
-			GridPlugins.AllowUserToAddRows = true;
+			// Mono's grid doesn't size columns for bound rows.
 			GridPlugins.AutoResizeColumns();
 
 

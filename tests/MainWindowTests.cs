@@ -67,8 +67,7 @@ namespace BelsaVel.KeyCodes.Tests
         {
             DataGridView grid = Ui.Get<DataGridView>(f, "GridPlugins");
             Application.DoEvents();
-            string[] shown = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
-                .Select(r => r.Cells["Plugin"].Value.ToString()).ToArray();
+            string[] shown = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Plugin"].Value.ToString()).ToArray();
             foreach (string text in shown)
                 Assert.True(grid.Columns["Plugin"].Width >= TextRenderer.MeasureText(text, grid.Font).Width, text);
             return shown;
