@@ -288,8 +288,8 @@ namespace BelsaVel.KeyCodes
 
 //newest first
             bundle.SortByDate(false);
-            // Rows are added in bundle order after the sort, so a grid row index equals the bundle
-            // index used in grid_CellClick. This holds only while the grid keeps that order.
+            // Each row's Tag holds its bundle index, which grid_CellClick uses, so the mail is found
+            // even after the grid is sorted by a column.
             grid.Rows.Clear();
             for (int i = 0; i <= bundle.MessageCount - 1; i++)
 
@@ -298,7 +298,8 @@ namespace BelsaVel.KeyCodes
                 em = bundle.GetEmail(i);
                 // The hidden first column holds the IMAP UID. The shown text is "from: subject -
                 // local date".
-                grid.Rows.Add(new object[] { em.GetImapUid().ToString(), em.FromAddress + ": " + em.Subject + " - " + em.LocalDate  });
+                int row = grid.Rows.Add(new object[] { em.GetImapUid().ToString(), em.FromAddress + ": " + em.Subject + " - " + em.LocalDate  });
+                grid.Rows[row].Tag = i;
             }
 
 
@@ -353,12 +354,12 @@ namespace BelsaVel.KeyCodes
                 return; 
 
             string UID = grid[0, e.RowIndex].Value.ToString();
-            // Looks up the mail by row position in the bundle, not by the UID in the grid.
-            Chilkat.Email em = bundle.GetEmail(e.RowIndex);
+            // Looks up the mail by the bundle index in the row's Tag, then checks its UID against the grid.
+            Chilkat.Email em = bundle.GetEmail((int)grid.Rows[e.RowIndex].Tag);
 
-            if(em.Uidl == UID)
+            if(em.GetImapUid().ToString() != UID)
             {
-                MessageBox.Show("Error UIDL not equal to message ID from grid.  Tell Alex.");
+                MessageBox.Show("Error UID not equal to message ID from grid.  Tell Alex.");
                 return;
             }
 

@@ -184,10 +184,16 @@ namespace BelsaVel.KeyCodes
             // followed by CRLF, in that order. 7 and 10 are the lengths of "Name:\r\n" and
             // "Company:\r\n", so the name runs from just past "Name:\r\n" up to "Company:", and
             // the company starts 10 characters after that. A missing marker makes IndexOf return
-            // -1, which gives a negative length, and Substring then throws.
+            // -1, which, like markers out of order, gives an offset below 7 or a negative length:
+            // then nothing is generated, and the request can be corrected and regenerated.
             int iLen = s.IndexOf("Company:\r\n") - iOffset;
             int iOffset2 = iOffset + iLen + 10;
             int iLen2 = s.IndexOf("Referrer:\r\n") - iOffset2;
+            if (iOffset < 7 || iLen < 0 || iLen2 < 0)
+            {
+                MessageBox.Show("The request needs Name:, Company: and Referrer: lines, in that order.");
+                return;
+            }
             string sName = s.Substring(iOffset, iLen).Trim();
             // Only the first word of the name is kept for the greeting, so "Jo Smith" becomes
             // "Jo".

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -114,10 +115,14 @@ namespace BelsaVel.KeyCodes.Tests
         public void ProcessWritesGreetingAndTrialKeyForTheRequest(bool lite)
         {
             MimeMessage request = Mail.Request("jo smith <jo@customer.test>", "jo smith", "Acme", lite, 1);
-            Mail.Inbox(request);
+            MimeMessage newer = Mail.Request("Al <al@customer.test>", "Al", "Beta", lite, 0);
+            Mail.Inbox(request, newer);
             Ui.Run(() =>
             {
                 Form requests = OpenRequests();
+                // Sorted by its text, descending, the grid shows the older request first.
+                DataGridView grid = Ui.Get<DataGridView>(requests, "grid");
+                grid.Sort(grid.Columns["Request"], ListSortDirection.Descending);
                 Ui.When("ALResponse", f =>
                 {
                     TextBox edRequest = Ui.Get<TextBox>(f, "edRequest"), edGreeting = Ui.Get<TextBox>(f, "edGreeting"), edKeyCode = Ui.Get<TextBox>(f, "edKeyCode");
@@ -131,10 +136,16 @@ namespace BelsaVel.KeyCodes.Tests
                     edRequest.Text = edRequest.Text.Replace("Acme", "Beta");
                     Ui.Click(f, "regenerateMessagesToolStripMenuItem");
                     Assert.Contains("Registered to: Beta\r\n", edKeyCode.Text);
+
+                    Func<string> shown = Ui.Answer(DialogResult.OK);
+                    edRequest.Text = "Name:\r\nJo\r\nReferrer:\r\nsearch\r\n";
+                    Ui.Click(f, "regenerateMessagesToolStripMenuItem");
+                    Assert.Equal("The request needs Name:, Company: and Referrer: lines, in that order.", shown());
+                    Assert.Equal("", edGreeting.Text + edKeyCode.Text);
                     Ui.Click(f, "cancelToolStripMenuItem");
                 });
                 Process(requests, 0);
-                Assert.Equal(new[] { Row(request) }, Listed(requests));
+                Assert.Equal(new[] { Row(newer), Row(request) }, Listed(requests));
             });
         }
 

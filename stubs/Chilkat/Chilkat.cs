@@ -96,12 +96,6 @@ namespace Chilkat
             get { return Message.Date.LocalDateTime; }
         }
 
-        /// <summary>The POP3 UIDL, which a mail fetched over IMAP does not have.</summary>
-        public string Uidl
-        {
-            get { return ""; }
-        }
-
         public string GetPlainTextBody()
         {
             return Crlf(Message.TextBody);
