@@ -248,6 +248,7 @@ namespace BelsaVel.KeyCodes
             if (!success)
             {
                 MessageBox.Show(imap.LastErrorText);
+                imap.Disconnect();
                 return;
             }
 
@@ -259,6 +260,7 @@ namespace BelsaVel.KeyCodes
             if (!success)
             {
                 MessageBox.Show(imap.LastErrorText);
+                imap.Disconnect();
                 return;
             }
             // Search for all unanswered trial license request emails
@@ -282,6 +284,7 @@ namespace BelsaVel.KeyCodes
             {
                 MessageBox.Show("Failed to fetch mail bundle!");
                 imap.SaveLastError("errorLog.xml");
+                imap.Disconnect();
                 return;
             }
 
@@ -413,6 +416,7 @@ namespace BelsaVel.KeyCodes
             if (!success)
             {
                 MessageBox.Show(imap.LastErrorText);
+                imap.Disconnect();
                 return;
             }
 
@@ -421,6 +425,7 @@ namespace BelsaVel.KeyCodes
             if (!success)
             {
                 MessageBox.Show(imap.LastErrorText);
+                imap.Disconnect();
                 return;
             }
 

@@ -19,9 +19,9 @@ namespace BelsaVel.KeyCodes
             if (ALRequestEmail == null)
             {
                 MessageBox.Show("No request email found - tell Pat");
-                // Close inside the constructor comes before the form is shown, and return stops
-                // Generate from running with a null email.
-                this.Close();
+                // Closing inside the constructor would dispose the form before its caller shows it, so
+                // it closes as soon as it loads; return stops Generate from running with a null email.
+                this.Load += (sender, e) => this.Close();
                 return;
             }
             em = ALRequestEmail;
@@ -147,6 +147,7 @@ namespace BelsaVel.KeyCodes
             if (!success)
             {
                 System.Windows.Forms.MessageBox.Show(imap.LastErrorText);
+                imap.Disconnect();
                 return;
             }
 
@@ -154,6 +155,7 @@ namespace BelsaVel.KeyCodes
             if (!success)
             {
                 System.Windows.Forms.MessageBox.Show("Error copying to sent folder: \r\n" + imap.LastErrorText);
+                imap.Disconnect();
                 return;
             }
 
