@@ -30,7 +30,7 @@ namespace BelsaVel.KeyCodes
         private System.Windows.Forms.DateTimePicker dtExpiry;
         private System.Windows.Forms.CheckBox ckExpires;
         private System.Windows.Forms.CheckBox ckLite;
-        private System.Windows.Forms.MenuItem menuItem1;
+        private System.Windows.Forms.MenuItem mnuRequests;
         private System.Windows.Forms.MenuItem mnuEditMessages;
 		private System.ComponentModel.IContainer components;
 
@@ -88,7 +88,7 @@ namespace BelsaVel.KeyCodes
             this.mainMenu1 = new System.Windows.Forms.MainMenu(this.components);
             this.mnGenerateKey = new System.Windows.Forms.MenuItem();
             this.mnuReadKey = new System.Windows.Forms.MenuItem();
-            this.menuItem1 = new System.Windows.Forms.MenuItem();
+            this.mnuRequests = new System.Windows.Forms.MenuItem();
             this.mnuEditMessages = new System.Windows.Forms.MenuItem();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.GridPlugins)).BeginInit();
@@ -294,7 +294,7 @@ namespace BelsaVel.KeyCodes
             this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.mnGenerateKey,
             this.mnuReadKey,
-            this.menuItem1,
+            this.mnuRequests,
             this.mnuEditMessages});
             // 
             // mnGenerateKey
@@ -310,11 +310,11 @@ namespace BelsaVel.KeyCodes
             this.mnuReadKey.Visible = false;
             this.mnuReadKey.Click += new System.EventHandler(this.mnuReadKey_Click);
             // 
-            // menuItem1
+            // mnuRequests
             // 
-            this.menuItem1.Index = 2;
-            this.menuItem1.Text = "&Requests";
-            this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
+            this.mnuRequests.Index = 2;
+            this.mnuRequests.Text = "&Requests";
+            this.mnuRequests.Click += new System.EventHandler(this.mnuRequests_Click);
             // 
             // mnuEditMessages
             // 
@@ -631,7 +631,7 @@ namespace BelsaVel.KeyCodes
 			
 		}
 
-		private void menuItem1_Click(object sender, System.EventArgs e)
+		private void mnuRequests_Click(object sender, System.EventArgs e)
 		{
 			//Requests
 			ALRequests req = new ALRequests();

@@ -23,7 +23,7 @@ namespace BelsaVel.KeyCodes.Tests
         /// <summary>Opens Requests from the main window, as the program joins them.</summary>
         static Form OpenRequests()
         {
-            Ui.Click(Ui.MainWindow(), "menuItem1");
+            Ui.Click(Ui.MainWindow(), "mnuRequests");
             return Application.OpenForms.Cast<Form>().Single(f => f is ALRequests);
         }
 
