@@ -46,7 +46,7 @@ namespace BelsaVel.KeyCodes
         private System.Windows.Forms.ToolStripMenuItem abortToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem checkForRequestsToolStripMenuItem;
         private System.Windows.Forms.DataGridView grid;
-        private System.Windows.Forms.DataGridViewTextBoxColumn index;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ImapUid;
         private System.Windows.Forms.DataGridViewTextBoxColumn Request;
         private System.Windows.Forms.DataGridViewButtonColumn Process;
         private bool m_abortAtNextHeartbeat;
@@ -60,7 +60,7 @@ namespace BelsaVel.KeyCodes
             this.abortToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.checkForRequestsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.grid = new System.Windows.Forms.DataGridView();
-            this.index = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ImapUid = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Request = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Process = new System.Windows.Forms.DataGridViewButtonColumn();
             this.statusStrip1.SuspendLayout();
@@ -121,7 +121,7 @@ namespace BelsaVel.KeyCodes
             this.grid.AllowUserToDeleteRows = false;
             this.grid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.grid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.index,
+            this.ImapUid,
             this.Request,
             this.Process});
             this.grid.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -136,12 +136,12 @@ namespace BelsaVel.KeyCodes
             this.grid.TabIndex = 3;
             this.grid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.grid_CellClick);
             // 
-            // index
+            // ImapUid
             // 
-            this.index.HeaderText = "index";
-            this.index.Name = "index";
-            this.index.ReadOnly = true;
-            this.index.Visible = false;
+            this.ImapUid.HeaderText = "UID";
+            this.ImapUid.Name = "ImapUid";
+            this.ImapUid.ReadOnly = true;
+            this.ImapUid.Visible = false;
             // 
             // Request
             // 
