@@ -244,7 +244,7 @@ namespace BelsaVel.KeyCodes
             toolStripStatusLabel1.Text = "Logging in...";
 
             // Login:
-            success = imap.Login("support@mail.example", "IMAP_PASSWORD_PLACEHOLDER"); ;
+            success = imap.Login("support@mail.example", "IMAP_PASSWORD_PLACEHOLDER");
             if (!success)
             {
                 MessageBox.Show(imap.LastErrorText);
@@ -297,8 +297,7 @@ namespace BelsaVel.KeyCodes
             for (int i = 0; i <= bundle.MessageCount - 1; i++)
 
             {
-                Chilkat.Email em = null;
-                em = bundle.GetEmail(i);
+                Chilkat.Email em = bundle.GetEmail(i);
                 // The hidden first column holds the IMAP UID. The shown text is "from: subject -
                 // local date".
                 int row = grid.Rows.Add(new object[] { em.GetImapUid().ToString(), em.FromAddress + ": " + em.Subject + " - " + em.LocalDate  });
@@ -412,7 +411,7 @@ namespace BelsaVel.KeyCodes
             }
 
             // Login:
-            success = imap.Login("support@mail.example", "IMAP_PASSWORD_PLACEHOLDER"); ;
+            success = imap.Login("support@mail.example", "IMAP_PASSWORD_PLACEHOLDER");
             if (!success)
             {
                 MessageBox.Show(imap.LastErrorText);

@@ -402,12 +402,7 @@ namespace BelsaVel.KeyCodes
 				k.RequestedTrial=false;
 			}
 
-			string s = "";
-
-            
-			s=MsgGen.FormatMessage(k);
-
-			edOut.Text=s;
+			edOut.Text=MsgGen.FormatMessage(k);
 			edOut.SelectAll();
 			// Copy acts on the selection, so SelectAll must come first.
 			edOut.Copy();

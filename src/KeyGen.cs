@@ -266,7 +266,6 @@ namespace BelsaVel.KeyCodes
 
            
 
-               CspParameters cspParams = null;
                             RSACryptoServiceProvider rsaKey = null;
 
                             const string AyaNovaLicenseContainer = "AyaNovaLicenseContainer";
@@ -275,7 +274,7 @@ namespace BelsaVel.KeyCodes
                               // Provider type 1 is the RSA full provider; the machine store means
                               // the key is shared by all users of this computer, not the current
                               // profile.
-                              cspParams = new CspParameters(1);
+                              CspParameters cspParams = new CspParameters(1);
                                 cspParams.Flags = CspProviderFlags.UseMachineKeyStore;
                                 cspParams.KeyContainerName = AyaNovaLicenseContainer;
                                 // The signature key pair is used, so the container must hold a key
